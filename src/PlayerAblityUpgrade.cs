@@ -1,0 +1,92 @@
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+
+public abstract class PlayerAblityUpgrade : ScriptableObject
+{
+    [Header("Upgrade Stats")]
+    public string aName = "New Upgrade";
+    public Sprite aSprite;
+    public int maxUpgradeLevel;
+    public int upgradeLevel;
+
+    [HideInInspector]
+    public string startHighlighter = "<b><color=#FFB024>";
+    [HideInInspector]
+    public string endHighlighter = "</color></b>";
+
+    [Header("Upgrade Descriptions")]
+    public string description;
+
+    private string dataPath;
+    /// <summary>
+    /// The backslash separator is joined straight onto persistentDataPath.
+    /// </summary>
+    private string upgradeDataPath = "\\Upgrade";
+
+    public abstract void Initialize(PlayerAbility ability, PlayerAbilityCaster caster);
+
+    private void OnEnable()
+    {
+        // The path is the instance ID plus the name, so any change to either one loads a different
+        // file and the saved level is lost.
+        dataPath = this.GetInstanceID().ToString() + aName;
+        dataPath = Application.persistentDataPath + upgradeDataPath + dataPath;
+        Load();
+    }
+    private void OnDisable()
+    {
+        // Saving on disable keeps the level written whenever the asset unloads, including on
+        // leaving play mode in the editor.
+        Save();
+    }
+    public void ResetUpgrade()
+    {
+        upgradeLevel = 0;
+        Save();
+    }
+    public abstract string GetMainStat();
+
+    public abstract string GetSecondStat();
+
+    public abstract string GetThirdStat();
+
+    public void Save()
+    {
+        FileStream saveFile = File.Create(dataPath);
+        BinaryWriter writer = new BinaryWriter(saveFile);
+
+        int data = 0;
+
+            data = upgradeLevel;
+        
+        writer.Write(data);
+        writer.Close();
+    }
+
+    public void Load()
+    {
+
+        if (File.Exists(dataPath))
+        {
+            FileStream saveFile = File.Open(dataPath, FileMode.Open);
+            BinaryReader reader = new BinaryReader(saveFile);
+            int data = 0;
+
+            // Only a file of exactly four bytes is read; any other length leaves the level
+            // untouched.
+            bool validData = saveFile.Length == sizeof(int);
+            if (validData)
+            {
+                data = reader.ReadInt32();
+            }
+            reader.Close();
+
+            if (validData)
+            {
+                upgradeLevel = data;
+            }
+
+        }
+    }
+}

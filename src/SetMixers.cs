@@ -1,0 +1,181 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using System.IO;
+using UnityEngine.Audio;
+using UnityEngine.UI;
+
+public class SetMixers : MonoBehaviour
+{
+
+    public Slider soundEffektsSlider;
+    public Slider musicSlider;
+    public AudioMixer masterMixer;
+    public AudioMixerSnapshot unpaused;
+    private float soundEffektsVol;
+    /// <summary>
+    /// The default music level is in mixer decibels and is used until a valid save file is loaded.
+    /// </summary>
+    private float musicVol = -10f;
+    private string dataPath;
+    private string musicDataPath = "\\Music";
+
+    [Header("Quality Settings")]
+    public Dropdown qualityDropdown;
+    private int currentQualityIndex;
+    private const int normalQualityIndex = 0;
+    private string qualityDataPath;
+    private string qualityDataPathEnding = "\\Quality";
+
+    // Use this for initialization
+    void Awake()
+    {
+        // The normal quality is applied first, so a missing or invalid quality file still leaves a
+        // known level in place.
+        QualitySettings.SetQualityLevel(normalQualityIndex);
+        if (qualityDropdown != null)
+        {
+            qualityDropdown.value = normalQualityIndex;
+        }
+
+        qualityDataPath = Application.persistentDataPath + qualityDataPathEnding;
+        dataPath = Application.persistentDataPath + musicDataPath;
+
+        Load();
+        StartCoroutine(SetCorrectVolumes());
+    }
+
+    public void SetSfxLvl(float sfxLvl)
+    {
+        soundEffektsVol = sfxLvl;
+        // The strings must match the exposed parameter names on the mixer asset.
+        masterMixer.SetFloat("SoundEffectsVol", soundEffektsVol);
+    }
+
+    public void SetMuxicLvl(float musicLvl)
+    {
+        musicVol = musicLvl;
+        masterMixer.SetFloat("MusicVol", musicVol);
+    }
+
+    public void SetQualitySettings(int qualityIndex)
+    {
+        QualitySettings.SetQualityLevel(qualityIndex);
+        currentQualityIndex = qualityIndex;
+    }
+
+    public void Save()
+    {
+        FileStream saveFile = File.Create(dataPath);
+        BinaryWriter writer = new BinaryWriter(saveFile);
+
+        float[] data = new float[2];
+
+        data[0] = soundEffektsVol;
+        data[1] = musicVol;
+
+        // Two singles are written in order, effects then music, making eight bytes; Load rejects
+        // any other length.
+        writer.Write(data[0]);
+        writer.Write(data[1]);
+        writer.Close();
+
+        SaveQuality();
+    }
+
+    private void SaveQuality()
+    {
+        FileStream saveFile = File.Create(qualityDataPath);
+        BinaryWriter writer = new BinaryWriter(saveFile);
+
+        int data = 0;
+
+        data = currentQualityIndex;
+
+        writer.Write(data);
+        writer.Close();
+    }
+
+    public void Load()
+    {
+
+        if (File.Exists(dataPath))
+        {
+            FileStream saveFile = File.Open(dataPath, FileMode.Open);
+            BinaryReader reader = new BinaryReader(saveFile);
+            float[] data = new float[2];
+
+            // Both volumes are kept only when the file is exactly eight bytes, otherwise the
+            // defaults stay.
+            bool validData = saveFile.Length == data.Length * sizeof(float);
+            if (validData)
+            {
+                data[0] = reader.ReadSingle();
+                data[1] = reader.ReadSingle();
+            }
+            reader.Close();
+
+            if (validData)
+            {
+                soundEffektsVol = data[0];
+                musicVol = data[1];
+            }
+
+        }
+
+        // Quality is loaded even when the volume file is missing or rejected.
+        LoadQuality();
+    }
+
+    private void LoadQuality()
+    {
+
+        if (File.Exists(qualityDataPath))
+        {
+            FileStream saveFile = File.Open(qualityDataPath, FileMode.Open);
+            BinaryReader reader = new BinaryReader(saveFile);
+            int data = 0;
+
+            bool validData = saveFile.Length == sizeof(int);
+            if (validData)
+            {
+                data = reader.ReadInt32();
+            }
+            reader.Close();
+
+            if (validData)
+            {
+                currentQualityIndex = data;
+                SetQualitySettings(currentQualityIndex);
+                if (qualityDropdown != null)
+                {
+                    qualityDropdown.value = currentQualityIndex;
+                }
+            }
+
+        }
+    }
+
+    IEnumerator SetCorrectVolumes()
+    {
+        // The mixer values and sliders are set a short moment after Awake instead of at once;
+        // setting a slider value may call the setters wired to it.
+        yield return new WaitForSeconds(0.01f);
+        masterMixer.SetFloat("SoundEffectsVol", soundEffektsVol);
+        if(soundEffektsSlider != null)
+        {
+            soundEffektsSlider.value = soundEffektsVol;
+        }
+        
+        masterMixer.SetFloat("MusicVol", musicVol);
+        if(musicSlider != null)
+        {
+            musicSlider.value = musicVol;
+        }
+
+        // Moving to the unpaused snapshot ends any paused mixer state left by earlier scenes.
+        unpaused.TransitionTo(.1f);
+    }
+
+
+}
