@@ -64,8 +64,8 @@ public class PlayerUpgradesReseter : MonoBehaviour {
                 abUpgrade[i].UpdatePicture();
             }
 
-            AbilityAndUpgradeImageReset imageReset = FindObjectOfType<AbilityAndUpgradeImageReset>();
-            imageReset.ResetAbilityAndUpgradeButtons();
+            ResetAbilityImageColor imageReset = FindObjectOfType<ResetAbilityImageColor>();
+            imageReset.ResetAblityImageColor();
 
             // Gold is taken only after everything else in this branch has run.
             Inventory.instance.ReduceGoldBy(resetKost);
