@@ -237,7 +237,7 @@ public static class Commands
             case LineRenderer l:
                 return "Line " + (l.enabled ? "shown" : "hidden") + " " + Vector(l.GetPosition(0)) + " to " + Vector(l.GetPosition(1));
             case UnityEngine.AI.NavMeshAgent n:
-                return "Agent speed " + Round(n.speed) + (n.isStopped ? " stopped" : " going to " + Vector(n.destination));
+                return "Agent speed " + Round(n.speed) + (n.hasPath && !n.isStopped ? " going to " + Vector(n.destination) : "");
             case EnemyHealth e:
                 return "Health " + e.currentHealth;
             case CharacterStats s:

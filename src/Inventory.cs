@@ -108,7 +108,7 @@ public class Inventory : MonoBehaviour
                     newCanvas.GetComponentInChildren<Text>().text = inventoryFullText;
                     Destroy(newCanvas, 4f);
                 }
-                GOLD += item.value;
+                AddGOLD(item.value);
                 Debug.Log("Not enough room.");
 
                 return;
