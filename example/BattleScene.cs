@@ -37,10 +37,11 @@ public static class BattleScene
         }
 
         GameObject rig = Child(battle, "CameraRig", 0, 20, 0);
+        // The rig looks down, so CameraControl measures the heroes' spread across the ground.
+        rig.transform.localRotation = Quaternion.Euler(90, 0, 0);
         rig.AddComponent<CameraControl>();
         GameObject cameraObject = Child(rig, "MainCamera");
         cameraObject.tag = "MainCamera";
-        cameraObject.transform.localRotation = Quaternion.Euler(90, 0, 0);
         Camera camera = cameraObject.AddComponent<Camera>();
         camera.orthographic = true;
         camera.orthographicSize = 8;

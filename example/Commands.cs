@@ -25,6 +25,21 @@ public static class Commands
             return;
         }
 
+        // As Unity's event system, an exception in the game is logged and the frame goes on.
+        try
+        {
+            Execute(words);
+        }
+        catch (Exception e)
+        {
+            e = e is TargetInvocationException ? e.InnerException : e;
+            EngineHost.Print(e.GetType().Name + ": " + e.Message);
+        }
+        EngineHost.Frame(Game.FRAMETIME);
+    }
+
+    private static void Execute(string[] words)
+    {
         switch (words[0])
         {
             case "click":
@@ -70,9 +85,8 @@ public static class Commands
                 break;
             default:
                 EngineHost.Print(HELP);
-                return;
+                break;
         }
-        EngineHost.Frame(Game.FRAMETIME);
     }
 
     /// <summary>

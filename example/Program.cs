@@ -18,14 +18,7 @@ public static class Program
         while ((line = Console.ReadLine()) != null)
         {
             EngineHost.Print("> " + line);
-            try
-            {
-                Commands.Run(line);
-            }
-            catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is InvalidOperationException || e is FormatException)
-            {
-                EngineHost.Print("! " + e.Message);
-            }
+            Commands.Run(line);
         }
         EngineHost.Quit();
     }

@@ -10,7 +10,7 @@ namespace UnityEngine;
 
 public class Object
 {
-    static int nextId;
+    internal static int nextId;
     readonly int id = ++nextId;
     string objName = "";
     internal bool destroyed;
