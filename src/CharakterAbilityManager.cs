@@ -40,6 +40,8 @@ public class CharakterAbilityManager : MonoBehaviour
 
     public void SetCharacter(CharakterData charakter)
     {
+        // A new hero deselects the slot, so the next click builds that hero's panel.
+        IsNotSelected();
         currentChar = charakter;
         // The first Image in the hierarchy is taken to be the hero portrait.
         myImages[0].sprite = currentChar.heroImage;

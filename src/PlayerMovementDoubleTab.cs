@@ -51,7 +51,7 @@ public class PlayerMovementDoubleTab : MonoBehaviour {
                     tapCount++;
                 }
 
-                if (tapCount == 1) {
+                if (tapCount == 1 && touch.phase == TouchPhase.Ended) {
                     bool enemyClicked = CheckIfEnemyGotHit(ref touch);
 
                     // A first tap on a hero belongs to drag movement, so it is dropped unless it
