@@ -43,11 +43,7 @@ public static class Commands
         switch (words[0])
         {
             case "click":
-                Button button = Find(words[1]).GetComponent<Button>();
-                if (button.interactable && button.gameObject.activeInHierarchy)
-                {
-                    button.onClick.Invoke();
-                }
+                Find(words[1]).GetComponent<Button>().OnPointerClick(new PointerEventData(EventSystem.current));
                 break;
             case "drag":
                 Drag(Find(words[1]), Find(words[2]));

@@ -13,7 +13,6 @@ namespace UnityEngine
         readonly Dictionary<string, object> values = new();
         public IReadOnlyDictionary<string, object> parameters => values;
         public void SetBool(string name, bool value) => values[name] = value;
-        public bool GetBool(string name) => values.TryGetValue(name, out var v) && v is bool b && b;
         public void SetTrigger(string name) => values[name] = true;
     }
 
@@ -31,9 +30,8 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         [SerializeField] float shapeRadius = 1f;
-        public int playCount;
         public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; playCount++; }
+        public void Play() { isPlaying = true; }
         public ShapeModule shape => new(this);
 
         public struct ShapeModule
@@ -61,7 +59,6 @@ namespace UnityEngine
 
     public class CanvasGroup : Component
     {
-        public float alpha = 1f;
         public bool blocksRaycasts = true, interactable = true;
     }
 }
@@ -91,7 +88,6 @@ namespace UnityEngine.AI
         [SerializeField] Vector3 dest;
         public bool hasPath { get; private set; }
         public Vector3 destination { get => dest; set { dest = value; hasPath = true; } }
-        public float remainingDistance => hasPath ? Vector3.Distance(Flat(transform.position), dest) : 0f;
         Vector3 Flat(Vector3 p) => new(p.x, dest.y, p.z);
 
         internal override void EngineTick()
@@ -107,15 +103,9 @@ namespace UnityEngine.AI
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public int buildIndex { get; internal set; }
-    }
-
     public static class SceneManager
     {
         // Takes effect at the end of the frame: every root not kept by DontDestroyOnLoad is destroyed, then the host builds the scene.
         public static void LoadScene(int sceneBuildIndex) => EngineHost.pendingScene = sceneBuildIndex;
-        public static Scene GetActiveScene() => new() { buildIndex = EngineHost.sceneIndex };
     }
 }

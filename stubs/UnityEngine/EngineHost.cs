@@ -20,7 +20,7 @@ public static class EngineHost
     internal static readonly Dictionary<Type, int> order = new();
     static readonly Dictionary<(Type, string), MethodInfo> messages = new();
     internal static int? pendingScene;
-    internal static int sceneIndex, frameCount;
+    internal static int frameCount;
     internal static double timeD, unscaledD;
     const double Eps = 1e-5; // so that waits of 0.3 s end after three 0.1 s frames despite float rounding
     internal static System.Random random = new System.Random(DefaultSeed);
@@ -37,7 +37,7 @@ public static class EngineHost
         foreach (var so in assets) so.destroyed = true;
         roots.Clear(); prefabs.Clear(); keep.Clear(); woken.Clear(); pendingStart.Clear();
         destroyQueue.Clear(); coroutines.Clear(); assets.Clear(); order.Clear();
-        pendingScene = null; sceneIndex = 0; frameCount = 0; timeD = 0; unscaledD = 0;
+        pendingScene = null; frameCount = 0; timeD = 0; unscaledD = 0;
         Time.deltaTime = 0; Time.unscaledDeltaTime = 0; Time.timeScale = 1;
         Input.touches = Array.Empty<Touch>(); Input.mouse = Vector3.zero;
         LayerMask.names = LayerMask.Defaults();
@@ -74,7 +74,6 @@ public static class EngineHost
     public static void DefineLayer(int layer, string name) => LayerMask.names[layer] = name;
     public static void SetScreenSize(int width, int height) { Screen.width = width; Screen.height = height; }
     public static void SetTouches(params Touch[] touches) { Input.touches = touches; if (touches.Length > 0) Input.mouse = touches[0].position; }
-    public static void Seed(int seed) => random = new System.Random(seed);
 
     public static void Frame(float unscaledSeconds)
     {
@@ -127,7 +126,6 @@ public static class EngineHost
         {
             pendingScene = null;
             foreach (var t in roots.ToArray()) if (!keep.Contains(t.gameObject)) DestroyNow(t.gameObject);
-            sceneIndex = index;
             Print("Scene loaded: " + index);
             SceneBuilder?.Invoke(index);
         }

@@ -168,6 +168,4 @@ public sealed class HeaderAttribute : Attribute
 public sealed class CreateAssetMenuAttribute : Attribute
 {
     public string menuName { get; set; }
-    public string fileName { get; set; }
-    public int order { get; set; }
 }
