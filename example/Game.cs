@@ -20,9 +20,11 @@ public static class Game
         EngineHost.DefineLayer(BattleScene.SHOOTABLELAYER, "Shootable");
         EngineHost.SetScreenSize(1920, 1080);
         // Script execution order: the heroes are spawned before the screens that read them, and the
-        // ability slots cache their images before AbilityManager fills them.
+        // ability slots cache their images before AbilityManager fills them; the double tap asks
+        // whether a hero is touched before the drag control clears that on the release frame.
         EngineHost.SetExecutionOrder(typeof(PlayerSpawnerUI), -100);
         EngineHost.SetExecutionOrder(typeof(CharakterAbilityManager), -50);
+        EngineHost.SetExecutionOrder(typeof(PlayerMovementDoubleTab), -10);
         EngineHost.SceneBuilder = BuildScene;
         Data = new SampleData();
         BuildScene(0);

@@ -77,6 +77,14 @@ public class BattleJobsTests : GameTest
         Run(tap, release, "wait 0.6", tap, release, "wait 0.6");
         Assert.False(Get<NavMeshAgent>("Knight(Clone)").hasPath);
 
+        // Taps on a hero are its drag: the knight walks to the ground under it, the ranger stays.
+        Vector3 knightAt = PositionOf("Knight(Clone)");
+        tap = Touch(knightAt, "began");
+        release = Touch(knightAt, "ended");
+        Run(tap, release, tap, release);
+        Assert.True(Vector3.Distance(knightAt, Get<NavMeshAgent>("Knight(Clone)").destination) < 1f);
+        Assert.False(Get<NavMeshAgent>("Ranger(Clone)").hasPath);
+
         tap = Touch(PositionOf("Enemy2"), "began");
         release = Touch(PositionOf("Enemy2"), "ended");
         Run(tap, release, tap, release, "wait 0.1");
