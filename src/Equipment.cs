@@ -17,10 +17,15 @@ public class Equipment : Item
 
     /// <summary>
     /// The item leaves the inventory before it is equipped, so the item it replaces always finds
-    /// room.
+    /// room; an item the inventory no longer holds, such as one a drag already equipped, is not
+    /// equipped again.
     /// </summary>
     public override void Use()
     {
+        if (!Inventory.instance.items.Contains(this))
+        {
+            return;
+        }
         base.Use();
         Inventory.instance.Remove(this);
         FindObjectOfType<EquipmentManager>().Equip(this);

@@ -50,7 +50,8 @@ public class EquipmentManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The replaced item goes back into the inventory unless it is a default.
+    /// The replaced item goes back into the inventory unless it is a default. Each change is saved
+    /// at once, so a new copy of the hero spawned in the same frame loads what this one wears.
     /// </summary>
     public void Equip(Equipment newItem)
     {
@@ -64,6 +65,7 @@ public class EquipmentManager : MonoBehaviour
 
         currentEquipment[slot] = newItem;
         RaiseEquipmentChanged(newItem, oldItem);
+        Save();
     }
 
     public void Unequip(int slot)
@@ -77,6 +79,7 @@ public class EquipmentManager : MonoBehaviour
         Inventory.instance.Add(oldItem);
         currentEquipment[slot] = defaultEquipment[slot];
         RaiseEquipmentChanged(defaultEquipment[slot], oldItem);
+        Save();
     }
 
     public void ResetHeroEquipment()
@@ -87,6 +90,7 @@ public class EquipmentManager : MonoBehaviour
             currentEquipment[i] = defaultEquipment[i];
             RaiseEquipmentChanged(defaultEquipment[i], oldItem);
         }
+        Save();
     }
 
     private void RaiseEquipmentChanged(Equipment newItem, Equipment oldItem)

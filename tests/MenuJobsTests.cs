@@ -54,6 +54,14 @@ public class MenuJobsTests : GameTest
         Assert.Equal("RangerPortrait", SpriteOf("SelectedHero1"));
         Assert.Equal("KnightPortrait", SpriteOf("PoolHero0"));
         Assert.Equal("Ranger(Clone)", HeroAt(1));
+
+        // The respawned Mage, and the Mage of a new start, still wear Weapon2.
+        Run("drag PoolHero0 SelectedHero1");
+        Assert.Equal("Weapon2", Get<EquipmentManager>("Mage(Clone)").GetEquipment(0).name);
+        Assert.Empty(Inventory.instance.items);
+        Restart();
+        Run("drag PoolHero0 SelectedHero0");
+        Assert.Equal("Weapon2", Get<EquipmentManager>("Mage(Clone)").GetEquipment(0).name);
     }
 
     /// <summary>
@@ -205,6 +213,9 @@ public class MenuJobsTests : GameTest
         Assert.Equal("Armor2Icon", SpriteOf("EquippedArmor"));
         Assert.Equal("8", TextOf("ArmorText"));
         Assert.False(Get<Image>("InventorySlot0").enabled);
+        // Equip on the panel the drag left open makes no second Armor2.
+        Run("click EquipButton");
+        Assert.False(Get<Image>("InventorySlot0").enabled);
 
         Run("drag EquippedArmor InventoryPanel");
         Assert.Equal("OldArmorIcon", SpriteOf("EquippedArmor"));
@@ -215,6 +226,12 @@ public class MenuJobsTests : GameTest
         Assert.Equal("OldBootsIcon", SpriteOf("EquippedBoots"));
         Assert.False(Get<Image>("InventorySlot1").enabled);
         Assert.Equal("EquipmentPanel", Find("EquippedBoots").transform.parent.name);
+
+        // A second copy equipped from the inventory swaps with the worn one.
+        Run("drag InventorySlot0 EquipmentPanel", "call Inventory Inventory.Add Armor2", "click InventorySlot0", "click EquipButton");
+        Assert.Equal("Armor2Icon", SpriteOf("EquippedArmor"));
+        Assert.Equal("Armor2Icon", SpriteOf("InventorySlot0"));
+        Assert.False(Get<Image>("InventorySlot1").enabled);
     }
 
     [Fact]
