@@ -27,7 +27,7 @@ public class ChangeGamePlaySpeed : MonoBehaviour {
         currentSpeed = baseSpeed;
 
         // The file is named after the base speed, so changing baseSpeed loses the saved choice.
-        dataPath = Application.persistentDataPath + "\\" + baseSpeed.ToString();
+        dataPath = Application.persistentDataPath + "/" + baseSpeed.ToString();
         Load();
 
         // Any loaded speed other than the base, not only firstSpeedIncrease, is shown in the

@@ -50,11 +50,12 @@ public class CharakterAbilityManager : MonoBehaviour
 
     private void UpdateAbilityPointsText()
     {
-        // Subscribes each time a character is set, so repeated calls add duplicate handlers to the
-        // same player.
+        // Subscribes each time a character is set, removing the handler first so the same player
+        // never holds it twice.
         Player player = PlayerSpawnerUI.instance.GetAktiveChar(charakterSlot).GetComponent<Player>();
 
         UpdateSkillPointsText();
+        player.onSkillPointsChange -= UpdateSkillPointsText;
         player.onSkillPointsChange += UpdateSkillPointsText;
     }
 

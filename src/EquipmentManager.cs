@@ -18,7 +18,7 @@ public class EquipmentManager : MonoBehaviour
 
     private Equipment[] currentEquipment;
 
-    private const string equipmentDataPath = "\\Equipment";
+    private const string equipmentDataPath = "/Equipment";
     private string dataPath;
 
     private void OnEnable()

@@ -32,8 +32,12 @@ public class EquipmentUIManager : MonoBehaviour
     }
     private void SetCurrentEquipmentManager(EquipmentManager equipmentManager)
     {
+        // The previous hero's manager stops driving this UI before the selected one subscribes.
+        if (currentEquipmentManager != null)
+        {
+            currentEquipmentManager.onEquipmentChanged -= UpdateUI;
+        }
         currentEquipmentManager = equipmentManager;
-        // Subscribes on every selection, so reselecting a hero adds another UpdateUI handler.
         currentEquipmentManager.onEquipmentChanged += UpdateUI;
         
         SetupEquipmentUI();

@@ -25,7 +25,7 @@ public class Inventory : MonoBehaviour
     #region Save Inventory
 
     private string dataPath;
-    private const string inventoryDataPath = "\\Inventory";
+    private const string inventoryDataPath = "/Inventory";
 
     #endregion
     

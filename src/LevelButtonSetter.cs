@@ -101,7 +101,7 @@ public class LevelButtonSetter : MonoBehaviour
         }
         else
         {
-
+            ResetColor();
             for (int i = 0; i < nextLevelButtons.Length; i++)
             {
                 nextLevelButtons[i].gameObject.SetActive(false);

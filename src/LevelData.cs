@@ -22,7 +22,7 @@ public class LevelData : ScriptableObject
     public event System.Action OnReset;
 
     private string dataPath;
-    private string levelDataPath = "\\Level";
+    private string levelDataPath = "/Level";
 
     private void OnEnable()
     {

@@ -12,7 +12,7 @@ public class MenuIntroduction : MonoBehaviour
     private bool introductionClosed;
 
     private string dataPath;
-    private const string introductionDataPath = "\\MenuIntroduction";
+    private const string introductionDataPath = "/MenuIntroduction";
 
     private void Start()
     {

@@ -16,7 +16,7 @@ public class Player : MonoBehaviour {
     /// <summary>
     /// Joined with the charID by plain concatenation, so every hero gets its own file.
     /// </summary>
-    private const string playerDataPath = "\\PlayerData";
+    private const string playerDataPath = "/PlayerData";
     private string dataPath;
     private int playerExp;
     private int playerLevel;

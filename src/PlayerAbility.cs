@@ -24,14 +24,14 @@ public abstract class PlayerAbility : ScriptableObject
     public string description;
 
     private string dataPath;
-    private string abilityDataPath = "\\Ability";
+    private string abilityDataPath = "/Ability";
 
     /// <summary>
     /// The path is built the same way as for upgrades, but nothing here reads or writes it.
     /// </summary>
     private void OnEnable()
     {
-        dataPath = this.GetInstanceID().ToString() + aName;
+        dataPath = name + aName;
         dataPath = Application.persistentDataPath + abilityDataPath + dataPath;
     }
     private void OnDisable()

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 [CreateAssetMenu(menuName = "Abilities2.0/SpecialUpgrade/ExlodeUpgrade")]
@@ -69,9 +70,10 @@ public class PlayerAbilityUpgradeExplode : PlayerAbilityUpgradeSpecial
 
         spawnedEffekt.GetComponent<ParticleSystem>().Play();
 
-        // Every non-trigger collider in the sphere is visited, so an enemy whose Rigidbody carries
-        // several solid colliders takes the damage once per collider.
+        // Every non-trigger collider in the sphere is visited; an enemy whose Rigidbody carries
+        // several solid colliders takes the damage once.
         Collider[] hitColliders = Physics.OverlapSphere(position, explosionRadius);
+        List<EnemyHealth> damagedEnemies = new List<EnemyHealth>();
         int i = 0;
         while (i < hitColliders.Length)
         {
@@ -91,13 +93,14 @@ public class PlayerAbilityUpgradeExplode : PlayerAbilityUpgradeSpecial
             // Health is looked up on the Rigidbody's object, so an EnemyHealth sitting only on a
             // child collider is not found.
             EnemyHealth enemyHealth = rigidbody.GetComponent<EnemyHealth>();
-            if (!enemyHealth)
+            if (!enemyHealth || damagedEnemies.Contains(enemyHealth))
             {
                 i++;
                 continue;
             }
 
             enemyHealth.TakeDamage(CalculateDamage());
+            damagedEnemies.Add(enemyHealth);
 
             i++;
         }

@@ -20,17 +20,17 @@ public abstract class PlayerAblityUpgrade : ScriptableObject
 
     private string dataPath;
     /// <summary>
-    /// The backslash separator is joined straight onto persistentDataPath.
+    /// The separator is joined straight onto persistentDataPath.
     /// </summary>
-    private string upgradeDataPath = "\\Upgrade";
+    private string upgradeDataPath = "/Upgrade";
 
     public abstract void Initialize(PlayerAbility ability, PlayerAbilityCaster caster);
 
     private void OnEnable()
     {
-        // The path is the instance ID plus the name, so any change to either one loads a different
+        // The path is the asset's name plus aName, so any change to either one loads a different
         // file and the saved level is lost.
-        dataPath = this.GetInstanceID().ToString() + aName;
+        dataPath = name + aName;
         dataPath = Application.persistentDataPath + upgradeDataPath + dataPath;
         Load();
     }

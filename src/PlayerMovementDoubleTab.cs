@@ -41,6 +41,10 @@ public class PlayerMovementDoubleTab : MonoBehaviour {
         charsetup.charIsSetup += FindPlayers;
     }
 
+    private void OnDisable() {
+        charsetup.charIsSetup -= FindPlayers;
+    }
+
     void Update() {
         if (charIsSetup) {
             if(Input.touchCount == 1 && !IsPointerOverUIObject()) {

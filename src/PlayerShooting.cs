@@ -42,8 +42,11 @@ public class PlayerShooting : MonoBehaviour {
             if (enemyHealth != null) {
                 enemyHealth.TakeDamage(damagePerShot);
             }
-            // On a miss the line end keeps its old position.
             gunLine.SetPosition(1, shootHit.point);
+        }
+        else {
+            // On a miss the line ends at the full range.
+            gunLine.SetPosition(1, shootRay.origin + shootRay.direction * range);
         }
     }
 }

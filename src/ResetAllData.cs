@@ -46,7 +46,7 @@ public class ResetAllData : MonoBehaviour
         for(int i = 0; i< chars.Length; i++)
         {
             // A temporary instance of each hero prefab is created to reach its Player and
-            // EquipmentManager, and is not destroyed here.
+            // EquipmentManager, and is destroyed once they are reset.
             GameObject go = Instantiate(chars[i].CharakterPrefab);
             if(go != null)
             {
@@ -70,6 +70,7 @@ public class ResetAllData : MonoBehaviour
                 equip.enabled = false;
                 equip.enabled = true;
                 p.ResetEverthing();
+                Destroy(go);
 
             }
         }

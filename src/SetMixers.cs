@@ -18,14 +18,14 @@ public class SetMixers : MonoBehaviour
     /// </summary>
     private float musicVol = -10f;
     private string dataPath;
-    private string musicDataPath = "\\Music";
+    private string musicDataPath = "/Music";
 
     [Header("Quality Settings")]
     public Dropdown qualityDropdown;
     private int currentQualityIndex;
     private const int normalQualityIndex = 0;
     private string qualityDataPath;
-    private string qualityDataPathEnding = "\\Quality";
+    private string qualityDataPathEnding = "/Quality";
 
     // Use this for initialization
     void Awake()

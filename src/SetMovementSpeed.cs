@@ -107,7 +107,9 @@ public class SetMovementSpeed : MonoBehaviour {
                             enemyNearby = false;
                         }
                         else {
-                            agent.speed = calculatedMoveSpeed;
+                            if (!isStunned) {
+                                agent.speed = calculatedMoveSpeed;
+                            }
                             enemyNearby = true;
                             break;
                         }
@@ -115,9 +117,9 @@ public class SetMovementSpeed : MonoBehaviour {
                 }
             }
 
-            if (!enemyNearby) {
-                // Without an enemy nearby the fixed faster speed overrides the stat speed,
-                // including a stun's zero.
+            if (!enemyNearby && !isStunned) {
+                // Without an enemy nearby the fixed faster speed overrides the stat speed; a
+                // stun's zero stays until DisableStun.
                 agent.speed = speedWhenNoEnemyNear;
             }
             yield return new WaitForSeconds(3);

@@ -173,6 +173,8 @@ public class BattleJobsTests : GameTest
 
         Run("call Knight(Clone) SetMovementSpeed.StunPlayer");
         Assert.Equal(0f, Get<NavMeshAgent>("Knight(Clone)").speed);
+        Run("wait 7");
+        Assert.Equal(0f, Get<NavMeshAgent>("Knight(Clone)").speed);
 
         Run("call Enemy1 EnemyHealth.TakeDamage 100", "call Enemy2 EnemyHealth.TakeDamage 100", "call Enemy3 EnemyHealth.TakeDamage 100", "wait 3");
         Assert.Equal(2.5f, Get<NavMeshAgent>("Ranger(Clone)").speed);

@@ -61,22 +61,15 @@ public abstract class GameTest : IDisposable
         return sprite == null ? null : sprite.name;
     }
 
-    /// <summary>
-    /// The scripts join their file names to the save folder with a backslash.
-    /// </summary>
     protected string SaveFile(string name)
     {
-        return SaveFolder + "\\" + name;
+        return Path.Combine(SaveFolder, name);
     }
 
     public void Dispose()
     {
         EngineHost.Quit();
         EngineHost.Output = Console.WriteLine;
-        foreach (string file in Directory.GetFiles(Path.GetDirectoryName(SaveFolder), Path.GetFileName(SaveFolder) + "*"))
-        {
-            File.Delete(file);
-        }
         Directory.Delete(SaveFolder, true);
     }
 }

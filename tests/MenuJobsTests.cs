@@ -136,7 +136,7 @@ public class MenuJobsTests : GameTest
         Assert.Equal("1/3", TextOf("KnightBlastDurationLevel"));
         Assert.Equal("Duration: <b><color=#FFB024>1</color></b>>>2 seconds", TextOf("MainStat"));
         Assert.Equal("1", TextOf("SkillPoints0"));
-        Assert.Equal(1, ReadInt(SaveFile("Upgrade" + KnightUpgrade(0, 0).GetInstanceID() + "KnightBlastDuration")));
+        Assert.Equal(1, ReadInt(SaveFile("UpgradeKnightBlastDurationKnightBlastDuration")));
 
         Run("click UpgradeButton", "click UpgradeButton");
         Assert.Equal("2/3", TextOf("AbilityLevel"));

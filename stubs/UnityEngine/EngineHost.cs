@@ -45,7 +45,6 @@ public static class EngineHost
         EventSystems.EventSystem.current = null;
         SetScreenSize(1920, 1080);
         random = new System.Random(DefaultSeed);
-        Object.nextId = 0; // a world made in the same order gets the same ids, as a Unity player's assets do
     }
     static void Forget(Transform t)
     {

@@ -10,7 +10,7 @@ namespace UnityEngine;
 
 public class Object
 {
-    internal static int nextId;
+    static int nextId = System.Random.Shared.Next(1 << 20); // ids change between sessions, as Unity's do
     readonly int id = ++nextId;
     string objName = "";
     internal bool destroyed;
