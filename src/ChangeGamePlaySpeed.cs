@@ -127,9 +127,7 @@ public class ChangeGamePlaySpeed : MonoBehaviour {
         FileStream saveFile = File.Create(dataPath);
         BinaryWriter writer = new BinaryWriter(saveFile);
 
-        float data = currentSpeed;
-
-        writer.Write(data);
+        writer.Write(currentSpeed);
         writer.Close();
     }
 
@@ -140,20 +138,13 @@ public class ChangeGamePlaySpeed : MonoBehaviour {
         {
             FileStream saveFile = File.Open(dataPath, FileMode.Open);
             BinaryReader reader = new BinaryReader(saveFile);
-            float data = 0;
 
             // Only a four-byte file is read; any other length leaves the base speed.
-            bool validData = saveFile.Length == sizeof(float);
-            if (validData)
+            if (saveFile.Length == sizeof(float))
             {
-                data = reader.ReadSingle();
+                currentSpeed = reader.ReadSingle();
             }
             reader.Close();
-
-            if (validData)
-            {
-                currentSpeed = data;
-            }
         }
     }
 }

@@ -26,11 +26,9 @@ public class HeroSelectManager : MonoBehaviour
     public void SelectChar(int index, CharakterData charakterData)
     {
         // A hero already in this slot goes back to the pool, so swapping never loses a hero.
-        CharakterData temp = null;
-        temp = selectedCharakterData[index] ;
         if(selectedCharakterData[index] != null)
         {
-            availableCharakterData.Add(temp);
+            availableCharakterData.Add(selectedCharakterData[index]);
         }
         selectedCharakterData[index] = charakterData;
         // Remove is a no-op if the hero is not in the pool, so re-selecting a hero already

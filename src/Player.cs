@@ -26,8 +26,7 @@ public class Player : MonoBehaviour {
     private float neededExp;
 
     private void Awake() {
-        dataPath = characterData.charID.ToString();
-        dataPath = Application.persistentDataPath + playerDataPath + dataPath;
+        dataPath = Application.persistentDataPath + playerDataPath + characterData.charID.ToString();
         Load();
         // Order matters: experience must be loaded before level, and level before the spent skill
         // points are subtracted.
@@ -148,10 +147,7 @@ public class Player : MonoBehaviour {
         FileStream fileStream = File.Create(dataPath);
         BinaryWriter writer = new BinaryWriter(fileStream);
 
-        int data = 0;
-        data = playerExp;
-
-        writer.Write(data);
+        writer.Write(playerExp);
         writer.Flush();
         fileStream.Close();
     }
@@ -161,11 +157,8 @@ public class Player : MonoBehaviour {
             FileStream fileStram = File.Open(dataPath, FileMode.Open);
             BinaryReader reader = new BinaryReader(fileStram);
 
-            int data = 0;
-            data = reader.ReadInt32();
+            playerExp = reader.ReadInt32();
             fileStram.Close();
-            
-            playerExp = data;
         }
     }
 }

@@ -31,8 +31,7 @@ public abstract class PlayerAbility : ScriptableObject
     /// </summary>
     private void OnEnable()
     {
-        dataPath = name + aName;
-        dataPath = Application.persistentDataPath + abilityDataPath + dataPath;
+        dataPath = Application.persistentDataPath + abilityDataPath + name + aName;
     }
     private void OnDisable()
     {

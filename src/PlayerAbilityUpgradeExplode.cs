@@ -17,15 +17,11 @@ public class PlayerAbilityUpgradeExplode : PlayerAbilityUpgradeSpecial
 
     public override string GetMainStat()
     {
-        string str = Constants.DAMAGESTAT + ": "+ startHighlighter + damageMultiplierInPercent.ToString() + endHighlighter +"%";
-
-        return str;
+        return Constants.DAMAGESTAT + ": "+ startHighlighter + damageMultiplierInPercent.ToString() + endHighlighter +"%";
     }
     public override string GetSecondStat()
     {
-        string str = Constants.RADIUSSTAT + ": " + startHighlighter + explosionRadius.ToString() + endHighlighter + " meter";
-
-        return str;
+        return Constants.RADIUSSTAT + ": " + startHighlighter + explosionRadius.ToString() + endHighlighter + " meter";
     }
 
     public override void Initialize(PlayerAbility ability, PlayerAbilityCaster caster)
@@ -110,8 +106,6 @@ public class PlayerAbilityUpgradeExplode : PlayerAbilityUpgradeSpecial
     {
         // Power is scaled by a percent and then truncated toward zero, e.g. power 37 at 150% gives
         // 55.5, dealt as 55.
-        int damage = (int)(characterStats.power.GetValue() * (damageMultiplierInPercent / 100f));
-
-        return damage;
+        return (int)(characterStats.power.GetValue() * (damageMultiplierInPercent / 100f));
     }
 }

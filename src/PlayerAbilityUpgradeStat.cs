@@ -145,8 +145,7 @@ public class PlayerAbilityUpgradeStat : PlayerAblityUpgrade
     public float GetStatToIncrease()
     {
         // This is the same linear total that GetMainStat shows as the current value.
-        float crrentStat = upgradeLevel * upgradeStat.GetBaseAmount();
-        return crrentStat;
+        return upgradeLevel * upgradeStat.GetBaseAmount();
     }
 
     public override void Initialize(PlayerAbility ability, PlayerAbilityCaster caster)

@@ -30,8 +30,7 @@ public abstract class PlayerAblityUpgrade : ScriptableObject
     {
         // The path is the asset's name plus aName, so any change to either one loads a different
         // file and the saved level is lost.
-        dataPath = name + aName;
-        dataPath = Application.persistentDataPath + upgradeDataPath + dataPath;
+        dataPath = Application.persistentDataPath + upgradeDataPath + name + aName;
         Load();
     }
     private void OnDisable()
@@ -56,11 +55,7 @@ public abstract class PlayerAblityUpgrade : ScriptableObject
         FileStream saveFile = File.Create(dataPath);
         BinaryWriter writer = new BinaryWriter(saveFile);
 
-        int data = 0;
-
-            data = upgradeLevel;
-        
-        writer.Write(data);
+        writer.Write(upgradeLevel);
         writer.Close();
     }
 
@@ -71,22 +66,14 @@ public abstract class PlayerAblityUpgrade : ScriptableObject
         {
             FileStream saveFile = File.Open(dataPath, FileMode.Open);
             BinaryReader reader = new BinaryReader(saveFile);
-            int data = 0;
 
             // Only a file of exactly four bytes is read; any other length leaves the level
             // untouched.
-            bool validData = saveFile.Length == sizeof(int);
-            if (validData)
+            if (saveFile.Length == sizeof(int))
             {
-                data = reader.ReadInt32();
+                upgradeLevel = reader.ReadInt32();
             }
             reader.Close();
-
-            if (validData)
-            {
-                upgradeLevel = data;
-            }
-
         }
     }
 }

@@ -55,8 +55,7 @@ public class ResetAllData : MonoBehaviour
                 PlayerAbility[] allAbilitys = heroData.characterAbilities;
                 for(int j = 0; j< allAbilitys.Length; j++)
                 {
-                    List<PlayerAblityUpgrade> allUpgrades = new List<PlayerAblityUpgrade>();
-                    allUpgrades = allAbilitys[j].upgrades;
+                    List<PlayerAblityUpgrade> allUpgrades = allAbilitys[j].upgrades;
                     for(int k = 0; k< allUpgrades.Count; k++)
                     {
                         allUpgrades[k].upgradeLevel = 0;

@@ -69,15 +69,10 @@ public class SetMixers : MonoBehaviour
         FileStream saveFile = File.Create(dataPath);
         BinaryWriter writer = new BinaryWriter(saveFile);
 
-        float[] data = new float[2];
-
-        data[0] = soundEffektsVol;
-        data[1] = musicVol;
-
         // Two singles are written in order, effects then music, making eight bytes; Load rejects
         // any other length.
-        writer.Write(data[0]);
-        writer.Write(data[1]);
+        writer.Write(soundEffektsVol);
+        writer.Write(musicVol);
         writer.Close();
 
         SaveQuality();
@@ -88,11 +83,7 @@ public class SetMixers : MonoBehaviour
         FileStream saveFile = File.Create(qualityDataPath);
         BinaryWriter writer = new BinaryWriter(saveFile);
 
-        int data = 0;
-
-        data = currentQualityIndex;
-
-        writer.Write(data);
+        writer.Write(currentQualityIndex);
         writer.Close();
     }
 
@@ -103,24 +94,15 @@ public class SetMixers : MonoBehaviour
         {
             FileStream saveFile = File.Open(dataPath, FileMode.Open);
             BinaryReader reader = new BinaryReader(saveFile);
-            float[] data = new float[2];
 
             // Both volumes are kept only when the file is exactly eight bytes, otherwise the
             // defaults stay.
-            bool validData = saveFile.Length == data.Length * sizeof(float);
-            if (validData)
+            if (saveFile.Length == 2 * sizeof(float))
             {
-                data[0] = reader.ReadSingle();
-                data[1] = reader.ReadSingle();
+                soundEffektsVol = reader.ReadSingle();
+                musicVol = reader.ReadSingle();
             }
             reader.Close();
-
-            if (validData)
-            {
-                soundEffektsVol = data[0];
-                musicVol = data[1];
-            }
-
         }
 
         // Quality is loaded even when the volume file is missing or rejected.
@@ -134,25 +116,21 @@ public class SetMixers : MonoBehaviour
         {
             FileStream saveFile = File.Open(qualityDataPath, FileMode.Open);
             BinaryReader reader = new BinaryReader(saveFile);
-            int data = 0;
-
             bool validData = saveFile.Length == sizeof(int);
             if (validData)
             {
-                data = reader.ReadInt32();
+                currentQualityIndex = reader.ReadInt32();
             }
             reader.Close();
 
             if (validData)
             {
-                currentQualityIndex = data;
                 SetQualitySettings(currentQualityIndex);
                 if (qualityDropdown != null)
                 {
                     qualityDropdown.value = currentQualityIndex;
                 }
             }
-
         }
     }
 

@@ -98,12 +98,12 @@ public class SetMovementSpeed : MonoBehaviour {
                 }
                 else {
                     Rigidbody target = colliders[j].GetComponent<Rigidbody>();
-                    if (target == false) {
+                    if (!target) {
                         enemyNearby = false;
                     }
                     else {
                         EnemyHealth enemyTarget = target.GetComponent<EnemyHealth>();
-                        if (enemyTarget == false) {
+                        if (!enemyTarget) {
                             enemyNearby = false;
                         }
                         else {
