@@ -13,7 +13,7 @@ public class AbilityButtonHighlighter : MonoBehaviour
     /// <summary>
     /// Only two entries are tracked; a third Player found would overflow playerSkillPoints.
     /// </summary>
-    private Player[] player = new Player[2];
+    private Player[] players = new Player[2];
     private int[] playerSkillPoints = new int[2];
 
     private void Start()
@@ -31,11 +31,11 @@ public class AbilityButtonHighlighter : MonoBehaviour
         // not subscribed.
         yield return new WaitForSeconds(0.2f);
 
-        player = FindObjectsOfType<Player>();
+        players = FindObjectsOfType<Player>();
 
-        for (int i = 0; i < player.Length; i++)
+        for (int i = 0; i < players.Length; i++)
         {
-            player[i].onSkillPointsChange += GetLeftSkillPoints;
+            players[i].onSkillPointsChange += GetLeftSkillPoints;
         }
 
         GetLeftSkillPoints();
@@ -43,9 +43,9 @@ public class AbilityButtonHighlighter : MonoBehaviour
 
     private void GetLeftSkillPoints()
     {
-        for (int i = 0; i < player.Length; i++)
+        for (int i = 0; i < players.Length; i++)
         {
-            playerSkillPoints[i] = player[i].GetLeftSkillPoints();
+            playerSkillPoints[i] = players[i].GetLeftSkillPoints();
         }
 
         CheckIfSkillpointsLeft();

@@ -9,7 +9,7 @@ public class PlayerAbilityUpgradeStat : PlayerAblityUpgrade
     public override string GetMainStat()
     {
         // True at the top level, where only the current value is shown with no ">>" preview.
-        bool nextLevelDiffrence = maxUpgradeLevel == upgradeLevel;
+        bool maxUpgrade = maxUpgradeLevel == upgradeLevel;
 
         string str;
 
@@ -22,7 +22,7 @@ public class PlayerAbilityUpgradeStat : PlayerAblityUpgrade
         // Constants strings yields null text.
         if (upgradeStat.abilityStat.name == Constants.DURATIONSTAT)
         {
-            if (nextLevelDiffrence)
+            if (maxUpgrade)
             {
                 str = Constants.DURATIONSTAT + ": " + startHighlighter + currentStat + endHighlighter + " seconds";
             }
@@ -35,7 +35,7 @@ public class PlayerAbilityUpgradeStat : PlayerAblityUpgrade
         }
         else if (upgradeStat.abilityStat.name == Constants.COOLDOWNSTAT)
         {
-            if (nextLevelDiffrence)
+            if (maxUpgrade)
             {
                 str = Constants.COOLDOWNSTAT + ": " + startHighlighter + currentStat + endHighlighter + " seconds";
             }
@@ -48,7 +48,7 @@ public class PlayerAbilityUpgradeStat : PlayerAblityUpgrade
         }
         else if (upgradeStat.abilityStat.name == Constants.DAMAGESTAT)
         {
-            if (nextLevelDiffrence)
+            if (maxUpgrade)
             {
                 str = Constants.DAMAGESTAT + ": " + startHighlighter + currentStat + endHighlighter + "%";
             }
@@ -61,7 +61,7 @@ public class PlayerAbilityUpgradeStat : PlayerAblityUpgrade
         }
         else if (upgradeStat.abilityStat.name == Constants.MOVESPEEDPERCENT)
         {
-            if (nextLevelDiffrence)
+            if (maxUpgrade)
             {
                 str = Constants.MOVESPEEDPERCENT + ": " + startHighlighter + currentStat + endHighlighter + "%";
             }
@@ -74,7 +74,7 @@ public class PlayerAbilityUpgradeStat : PlayerAblityUpgrade
         }
         else if (upgradeStat.abilityStat.name == Constants.PROJECTILE)
         {
-            if (nextLevelDiffrence)
+            if (maxUpgrade)
             {
                 str = Constants.PROJECTILE + ": " + startHighlighter + currentStat + endHighlighter;
             }
@@ -87,7 +87,7 @@ public class PlayerAbilityUpgradeStat : PlayerAblityUpgrade
         }
         else if (upgradeStat.abilityStat.name == Constants.RADIUSSTAT)
         {
-            if (nextLevelDiffrence)
+            if (maxUpgrade)
             {
                 str = Constants.RADIUSSTAT + ": " + startHighlighter + currentStat + endHighlighter + " meter";
             }
@@ -100,7 +100,7 @@ public class PlayerAbilityUpgradeStat : PlayerAblityUpgrade
         }
         else if (upgradeStat.abilityStat.name == Constants.SHOOTRATE)
         {
-            if (nextLevelDiffrence)
+            if (maxUpgrade)
             {
                 str = Constants.SHOOTRATE + ": " + startHighlighter + currentStat + endHighlighter;
             }
@@ -113,7 +113,7 @@ public class PlayerAbilityUpgradeStat : PlayerAblityUpgrade
         }
         else if (upgradeStat.abilityStat.name == Constants.SLOW)
         {
-            if (nextLevelDiffrence)
+            if (maxUpgrade)
             {
                 str = Constants.SLOW + ": " + startHighlighter + currentStat + endHighlighter + "%";
             }

@@ -28,9 +28,9 @@ public class PlayerMovementDoubleTab : MonoBehaviour {
     private float maxDoubleTapTime = 0.5f;
     private float maxTapDistance = 6f;
     private Vector2 firstTapPosition;
-    private Vector3 playerOnePosition;
+    private Vector3 playerPosition;
     private Vector3 cameraPosition;
-    private Vector3 playerOneDirektion;
+    private Vector3 playerDirektion;
 
     private void OnEnable() {
         agents = new NavMeshAgent[PLAYERCOUNT];
@@ -106,15 +106,15 @@ public class PlayerMovementDoubleTab : MonoBehaviour {
                                 shooters[j].StopShooting();
 
                                 cameraPosition = Camera.main.transform.position;
-                                playerOnePosition = agents[j].gameObject.transform.position;
+                                playerPosition = agents[j].gameObject.transform.position;
                                 // Offsets each hero's destination by 3 units along its flat
                                 // camera-to-hero direction, so the two heroes end at different
                                 // points.
-                                playerOneDirektion = playerOnePosition - cameraPosition;
-                                playerOneDirektion.y = 0;
-                                playerOneDirektion = playerOneDirektion.normalized;
+                                playerDirektion = playerPosition - cameraPosition;
+                                playerDirektion.y = 0;
+                                playerDirektion = playerDirektion.normalized;
 
-                                agents[j].destination = rayHits[i].point + (playerOneDirektion * 3);
+                                agents[j].destination = rayHits[i].point + (playerDirektion * 3);
                                 agents[j].isStopped = false;
                             }
 

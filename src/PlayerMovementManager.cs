@@ -88,10 +88,10 @@ public class PlayerMovementManager : MonoBehaviour {
 
             if (Input.GetTouch(i).phase == TouchPhase.Moved) {
                 if (playerTouched) {
-                    Vector3 playerOneLinePosition = touchedRgb.position;
+                    Vector3 linePosition = touchedRgb.position;
                     // Raises the line start one unit above the hero's body.
-                    playerOneLinePosition.y += 1;
-                    moveLine.SetPosition(0, playerOneLinePosition);
+                    linePosition.y += 1;
+                    moveLine.SetPosition(0, linePosition);
 
                     bool enemyHit = false;
                     RaycastHit[] rayHits;

@@ -25,7 +25,7 @@ public class PlayerUpgradesReseter : MonoBehaviour {
 	/// </summary>
 	public void ResetUpgrades () {
 
-        List<PlayerAblityUpgrade> upg = new List<PlayerAblityUpgrade>();
+        List<PlayerAblityUpgrade> upgrades = new List<PlayerAblityUpgrade>();
 
         int inventoryGold = Inventory.instance.GetGOLD();
         bool enoughGold = inventoryGold >= resetKost;
@@ -34,34 +34,34 @@ public class PlayerUpgradesReseter : MonoBehaviour {
         {
             // Only upgrades reachable through an active AbilityUpgradeSetter are refunded and
             // reset; assets not shown in the scene keep their level.
-            AbilityUpgradeSetter[] abUpgrade = FindObjectsOfType<AbilityUpgradeSetter>();
-            for (int i = 0; i < abUpgrade.Length; i++)
+            AbilityUpgradeSetter[] upgradeSetters = FindObjectsOfType<AbilityUpgradeSetter>();
+            for (int i = 0; i < upgradeSetters.Length; i++)
             {
                 // Setters with no upgrade assigned are skipped.
-                PlayerAblityUpgrade upgrade = abUpgrade[i].GetUpgrade();
+                PlayerAblityUpgrade upgrade = upgradeSetters[i].GetUpgrade();
                 if (upgrade != null)
                 {
 
-                    upg.Add(upgrade);
+                    upgrades.Add(upgrade);
 
                 }
             }
 
-            int level = 0;
-            for (int i = 0; i < upg.Count; i++)
+            int refundedSkillPoints = 0;
+            for (int i = 0; i < upgrades.Count; i++)
             {
                 // Each level is refunded as one skill point, so three upgrades at levels 2, 1 and
                 // 0 return 3 points.
-                level += upg[i].upgradeLevel;
-                upg[i].ResetUpgrade();
+                refundedSkillPoints += upgrades[i].upgradeLevel;
+                upgrades[i].ResetUpgrade();
             }
 
-            Player pl = FindObjectOfType<Player>();
-            pl.AddleftSkillPoints(level);
+            Player player = FindObjectOfType<Player>();
+            player.AddleftSkillPoints(refundedSkillPoints);
 
-            for (int i = 0; i < abUpgrade.Length; i++)
+            for (int i = 0; i < upgradeSetters.Length; i++)
             {
-                abUpgrade[i].UpdatePicture();
+                upgradeSetters[i].UpdatePicture();
             }
 
             ResetAbilityImageColor imageReset = FindObjectOfType<ResetAbilityImageColor>();

@@ -18,8 +18,8 @@ public class ShopSlot : MonoBehaviour
     {
         // Affordability is checked here, but gold is only deducted once the purchase is confirmed
         // in BuyItem.
-        bool hasBoughtItem =  itemCost <= Inventory.instance.GetGOLD();
-        if (hasBoughtItem)
+        bool enoughGold =  itemCost <= Inventory.instance.GetGOLD();
+        if (enoughGold)
         {
             buyItem.GetComponent<BuyItem>().AddRandomItemType(itemType, itemCost, itemSprite);
             buyItem.SetActive(true);
