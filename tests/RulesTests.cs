@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The rules the jobs rest on: experience and skill points, damage, stats, the full inventory, save
+/// The rules the game rests on: experience and skill points, damage, stats, the full inventory, save
 /// files, the shop's random item, the upgrade button and the game speed.
 /// </summary>
 public class RulesTests : GameTest

@@ -4,9 +4,9 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 1-15 of JOBS.md, played on the example's menu scene.
+/// Each thing a player does in the menu, played on the example's menu scene.
 /// </summary>
-public class MenuJobsTests : GameTest
+public class MenuSceneTests : GameTest
 {
     private static string HeroAt(int spawn)
     {

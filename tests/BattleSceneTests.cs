@@ -6,9 +6,9 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 16-23 of JOBS.md, played on the example's battle scene after Level1 is picked on the map.
+/// What happens in battle, played on the example's battle scene after Level1 is picked on the map.
 /// </summary>
-public class BattleJobsTests : GameTest
+public class BattleSceneTests : GameTest
 {
     private static void ToBattle()
     {
